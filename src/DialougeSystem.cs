@@ -1,0 +1,215 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+/// <summary>
+/// Alternates lines between two speakers, starting with person1, while both walk to their marks;
+/// when both lists run out they walk back and this object is destroyed.
+/// </summary>
+public class DialougeSystem : MonoBehaviour {
+
+    [System.Serializable]
+    public struct person
+    {
+        public Transform personTransform;
+
+        public Transform newLocationOfPerson;
+
+        [Header("Assign Dialouge BG")]
+        public Image dialougeBoxBG;
+
+        [Header("Assign Text Field Here")]
+        public Text dialougeBox;
+
+        [Header("Write Dialogues In Below Boxes")]
+        [TextArea(3, 5)]
+        public string[] dialouges;
+
+        [HideInInspector]
+        public Transform oldLoc;
+    }
+    [Tooltip("Need DoTween")]
+    public person person1;
+
+    [Tooltip("Need DoTween")]
+    public person person2;
+
+    public static DialougeSystem instance;
+
+    [Header("Assign Continue Button")]
+    public GameObject contBtn;
+
+
+
+    bool person2Turn;
+
+    int currentDialouge1;
+
+    int currentDialouge2 ;
+
+    int totalDialouges1;
+
+    int totalDialouges2;
+
+    bool person1Turn = true;
+
+    void Awake()
+    {
+        instance = this;
+    }
+	void Start () {
+        currentDialouge1 = 0;
+
+        currentDialouge2 = 0;
+
+        totalDialouges1 = person1.dialouges.Length;
+
+        totalDialouges2 = person2.dialouges.Length;
+
+        person1Turn = true;
+        person2Turn = false;
+        // oldLoc stores the same Transform being moved, not a copy of its position.
+        person1.oldLoc = person1.personTransform;
+        person2.oldLoc = person2.personTransform;
+
+
+        MovePersonToNewLocation(person1.personTransform, person1.newLocationOfPerson);
+        MovePersonToNewLocation(person2.personTransform, person2.newLocationOfPerson);
+
+        DeActiveContBtn();
+
+        // Dialogue begins two seconds in, as the two-second walk tweens end.
+        Invoke("StartDialouge", 2f);
+	}
+
+    public void StartDialouge()
+    {
+        if(person1.dialouges.Length > 0)
+        {
+
+            TypeName();
+        }
+        else
+        {
+            DialougeEnd();
+        }
+    }
+
+    public void Continue()
+    {
+        TypeName();
+    }
+
+    void MovePersonToNewLocation(Transform personTr, Transform newLoc)
+    {
+        // Uses the target's local position as a world position, which only agrees when the target
+        // has no parent offset.
+        personTr.DOMove(newLoc.localPosition, 2).SetEase(Ease.Linear);
+        personTr.DORotate(newLoc.localEulerAngles, 2, RotateMode.Fast).SetEase(Ease.Linear);
+    }
+
+    void MoveToPreviousLocation(Transform personTr, Transform oldLoc)
+    {
+        // Turns the speaker around before walking back.
+        personTr.localEulerAngles += new Vector3(0, 180, 0);
+        personTr.DOMove(oldLoc.localPosition, 2).SetEase(Ease.Linear).OnComplete(() => {
+            DialougeEnd();
+        });
+       
+    }
+
+    void TypeName()
+    {
+        // A speaker who runs out of lines does not hand the turn over, so further Continue calls
+        // do nothing until the exit condition holds.
+        if(person1Turn && currentDialouge1 < totalDialouges1)
+        {
+            person1.dialougeBoxBG.gameObject.SetActive(true);
+
+            StartCoroutine(TypeText(person1.dialouges[currentDialouge1], person1.dialougeBox));
+            currentDialouge1++;
+            person1Turn = false;
+            person2Turn = true;
+
+
+        }
+        else if (person2Turn && currentDialouge2 < totalDialouges2)
+        {
+            print("start print");
+
+            person2.dialougeBoxBG.gameObject.SetActive(true);
+
+            StartCoroutine(TypeText(person2.dialouges[currentDialouge2], person2.dialougeBox));
+            currentDialouge2++;
+            person2Turn = false;
+            person1Turn = true;
+
+
+            print("Should printed");
+        }
+        else
+        if (currentDialouge1 >= totalDialouges1 && currentDialouge2 >= totalDialouges2)
+        {
+
+            print("Dialouges End");
+
+            MoveToPreviousLocation(person1.personTransform, person1.oldLoc);
+            MoveToPreviousLocation(person2.personTransform, person2.oldLoc);
+        }
+    }
+
+    void DialougeEnd()
+    {
+        print("....Dialouge Ends Here");
+        Destroy(this.gameObject);
+    }
+
+    void ActiveContBtn()
+    {
+        contBtn.SetActive(true);
+    }
+
+    void DeActiveContBtn()
+    {
+        contBtn.SetActive(false);
+    }
+
+    IEnumerator TypeText(string message, Text textBox)
+    {
+        textBox.text = string.Empty;
+        int i = 0;
+        // The continue button stays hidden until the last character is typed; an empty message
+        // never shows it.
+        int j = message.Length;
+        foreach (char letter in message.ToCharArray())
+        {
+            i++;
+       
+                if (i < j)
+                {
+
+                    DeActiveContBtn();
+                    textBox.text += letter;
+                }
+                else
+                {
+
+                    textBox.text += letter;
+                    ActiveContBtn();
+                }
+              
+
+            
+            yield return 0;
+            // Each character waits one frame plus 0.05 s, so a 40-character line takes a little
+            // over 2 s.
+            yield return new WaitForSeconds(0.05f);
+            
+            
+        }
+
+    }
+
+}
