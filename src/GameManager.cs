@@ -281,7 +281,7 @@ public class GameManager : MonoBehaviour {
     bool timer;
     float Minutes, Seconds;
     Text m_text;
-    Image timerBG;
+    public Image timerBG;
     bool timerRotate = true;
     public void Timer(float laptime)
     {
@@ -368,7 +368,7 @@ public class GameManager : MonoBehaviour {
     public void ActiveLate(float time)
     {
         if (gbToActiveDeactive != null)
-            gbToActiveDeactive.ActiveGameObjectAfter(time);
+            StartCoroutine(gbToActiveDeactive.ActiveGameObjectAfter(time));
         else
             print("GameObject not set");
     }
@@ -376,7 +376,7 @@ public class GameManager : MonoBehaviour {
     public void DeActiveLate(float time)
     {
         if (gbToActiveDeactive != null)
-            gbToActiveDeactive.DeActiveGameObjectAfter(time);
+            StartCoroutine(gbToActiveDeactive.DeActiveGameObjectAfter(time));
         else
             print("GameObject not set");
     }

@@ -54,5 +54,6 @@ public class LevelSelection : MonoBehaviour {
     }
 
     public void PlaySound() {
+        srcBtnClick.PlayOneShot(BtnClickClip);
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 
@@ -67,6 +68,7 @@ public abstract class SceneTest : IDisposable
         var sdk = go.AddComponent<ZalrefenSdk>();
         sdk.ZalrefenCrossPromo = promo.gameObject;
         sdk.gpAdmobBannerID = "banner";
+        sdk.gpMoreFunURL = "https://more.example";
         sdk.admobBanner = true;
         sdk.adSequences = sequences.Length > 0 ? sequences : new[] { Seq(AdNetwork.EMPTY), Seq(AdNetwork.EMPTY) };
         go.SetActive(true);
@@ -94,7 +96,7 @@ public abstract class SceneTest : IDisposable
             gm.levelManager.Levels[i] = Make("Level" + (i + 1), null, false);
             var ai = gm.levelManager.Levels[i].AddComponent<MissionAI>();
             ai.onStartStatement = "Start level " + (i + 1);
-            ai.missionObjectives = briefings.Select(b => new MissionAI.MissionObjectives { objectiveBriefing = b }).ToArray();
+            ai.missionObjectives = briefings.Select(b => new MissionAI.MissionObjectives { objectiveBriefing = b, onObjectiveComplete = new UnityEvent() }).ToArray();
             if (i == Preferences.Instance.Level - 1) mission = ai;
         }
         return mission.transform;
