@@ -38,7 +38,7 @@ namespace GoogleMobileAds.Api
         readonly string adUnitId;
         bool loaded;
         public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
-        public void LoadAd(AdRequest request) { loaded = !string.IsNullOrEmpty(adUnitId); }
+        public void LoadAd(AdRequest request) { loaded = !string.IsNullOrEmpty(adUnitId); Debug.Log((loaded ? "Loaded" : "Failed to load") + " interstitial " + adUnitId); }
         public bool IsLoaded() { return loaded; }
         public void Show() { if (loaded) Debug.Log("Show interstitial " + adUnitId); loaded = false; }
     }
@@ -49,7 +49,11 @@ namespace GoogleMobileAds.Api
         string adUnitId;
         static RewardBasedVideoAd() { Host.resets += () => instance = null; }
         public static RewardBasedVideoAd Instance { get { return instance ?? (instance = new RewardBasedVideoAd()); } }
-        public void LoadAd(AdRequest request, string adUnitId) { this.adUnitId = adUnitId; }
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            this.adUnitId = adUnitId;
+            Debug.Log((IsLoaded() ? "Loaded" : "Failed to load") + " rewarded video " + adUnitId);
+        }
         public bool IsLoaded() { return !string.IsNullOrEmpty(adUnitId); }
         public void Show() { if (IsLoaded()) Debug.Log("Show rewarded video " + adUnitId); adUnitId = null; }
     }
@@ -66,7 +70,7 @@ namespace UnityEngine.Advertisements
         static Advertisement() { Host.resets += () => gameId = null; }
         public static bool isSupported { get { return true; } }
         public static bool isInitialized { get { return gameId != null; } }
-        public static void Initialize(string gameId) { Advertisement.gameId = gameId; }
+        public static void Initialize(string gameId) { Advertisement.gameId = gameId; Debug.Log("Unity Ads initialized with game id " + gameId); }
         public static bool IsReady(string placementId) { return !string.IsNullOrEmpty(gameId); }
         public static void Show(string placementId) { Show(placementId, null); }
         public static void Show(string placementId, ShowOptions showOptions)

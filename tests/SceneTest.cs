@@ -58,7 +58,9 @@ public abstract class SceneTest : IDisposable
     protected int Logged(string text) { return log.Count(l => l.Contains(text)); }
 
     // The main menu's kept ad SDK, with one cross-promotion prefab and two ad sequences.
-    protected ZalrefenSdk Sdk(params AdSequence[] sequences)
+    protected ZalrefenSdk Sdk(params AdSequence[] sequences) { return Sdk(null, sequences); }
+
+    protected ZalrefenSdk Sdk(Action<ZalrefenSdk> setup, params AdSequence[] sequences)
     {
         var prefabs = Make("Prefabs", null, false);
         var promo = Add<CrossPromo>("CrossPromo", prefabs.transform);
@@ -69,8 +71,10 @@ public abstract class SceneTest : IDisposable
         sdk.ZalrefenCrossPromo = promo.gameObject;
         sdk.gpAdmobBannerID = "banner";
         sdk.gpMoreFunURL = "https://more.example";
+        sdk.gpAdmobInterstitialID = "inter";
         sdk.admobBanner = true;
         sdk.adSequences = sequences.Length > 0 ? sequences : new[] { Seq(AdNetwork.EMPTY), Seq(AdNetwork.EMPTY) };
+        setup?.Invoke(sdk);
         go.SetActive(true);
         return sdk;
     }
