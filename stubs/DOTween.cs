@@ -18,7 +18,8 @@ namespace DG.Tweening
         internal UnityEngine.Object target;
         internal Func<Action<float>> begin;
         internal Action<float> apply;
-        internal float duration, delay, elapsed;
+        internal float duration, delay;
+        internal double elapsed;
         internal Ease ease = Ease.OutQuad;
         internal bool unscaled, killed;
         internal TweenCallback onComplete;
@@ -35,7 +36,7 @@ namespace DG.Tweening
             elapsed += dt;
             if (elapsed < delay) return false;
             if (apply == null) apply = begin();
-            float t = duration <= 0 ? 1 : Math.Min(1, (elapsed - delay) / duration);
+            float t = duration <= 0 ? 1 : (float)Math.Min(1, (elapsed - delay) / duration);
             apply(t >= 1 ? 1 : Evaluate(ease, t));
             if (t < 1) return false;
             onComplete?.Invoke();
