@@ -14,6 +14,7 @@ public class Mission7AI : MonoBehaviour
     }
     
     void Start ( ) {
+        total = GameObject.FindGameObjectsWithTag("ARoad").Length - 1;
         current = 0;
     }
 

@@ -11,22 +11,6 @@ public class FarmTests : SceneTest
         return Enumerable.Range(0, count).Select(i => Box(tag + i, new Vector3(3 * i, 0, 100), 1, tag)).ToArray();
     }
 
-    T Vehicle<T>(string name) where T : Component
-    {
-        var v = Box(name, new Vector3(0, 50, 0));
-        v.AddComponent<Rigidbody>().isKinematic = true;
-        v.GetComponent<BoxCollider>().isTrigger = true;
-        return v.AddComponent<T>();
-    }
-
-    void Visit(Component vehicle, GameObject target)
-    {
-        vehicle.transform.position = target.transform.position;
-        Host.Run(0.05f);
-        vehicle.transform.position = new Vector3(0, 50, 0);
-        Host.Run(0.05f);
-    }
-
     [Fact]
     public void PlowingEachFieldOnceThenSeedingEnds30Short()
     {

@@ -53,6 +53,23 @@ public abstract class SceneTest : IDisposable
         return g;
     }
 
+    // A kinematic trigger, parked away from the scene, that the host drives onto its targets.
+    protected T Vehicle<T>(string name) where T : Component
+    {
+        var v = Box(name, new Vector3(0, 50, 0));
+        v.AddComponent<Rigidbody>().isKinematic = true;
+        v.GetComponent<BoxCollider>().isTrigger = true;
+        return v.AddComponent<T>();
+    }
+
+    protected void Visit(Component vehicle, GameObject target)
+    {
+        vehicle.transform.position = target.transform.position;
+        Host.Run(0.05f);
+        vehicle.transform.position = new Vector3(0, 50, 0);
+        Host.Run(0.05f);
+    }
+
     protected void Play(float seconds = 0) { root.SetActive(true); Host.Run(seconds); }
 
     protected int Logged(string text) { return log.Count(l => l.Contains(text)); }
