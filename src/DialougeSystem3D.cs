@@ -173,7 +173,7 @@ public class DialougeSystem3D : MonoBehaviour
                 DeActiveContBtn();
                 textBox.text += letter;
             }
-            else { ActiveContBtn(); }
+            else { textBox.text += letter; ActiveContBtn(); }
 
             yield return null;
             // This wait runs on scaled time, so typing stops while timeScale is 0.
