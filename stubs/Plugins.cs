@@ -30,7 +30,7 @@ public class RCC_CarControllerV3 : MonoBehaviour
 
 public class RCC_Settings
 {
-    public enum MobileController { TouchScreen, Gyro, SteeringWheel, Joystick }
+    public enum MobileController { TouchScreen, Gyro, SteeringWheel }
 }
 
 public class RCC_MobileButtons : MonoBehaviour

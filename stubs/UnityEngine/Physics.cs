@@ -39,7 +39,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public struct Ray
@@ -52,8 +51,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     // An orthographic camera looking along +z, one world unit per pixel, from its position.
@@ -138,7 +135,7 @@ namespace UnityEngine
                 }
                 if (miss || near > far || near <= 0 || near > best) continue;
                 best = near;
-                hitInfo = new RaycastHit { collider = c, point = origin + d * near, distance = near };
+                hitInfo = new RaycastHit { collider = c };
             }
             return hitInfo.collider != null;
         }

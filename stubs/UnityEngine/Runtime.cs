@@ -24,7 +24,6 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; private set; }
         public static bool GetMouseButtonDown(int button) { return down; }
         public static bool GetMouseButtonUp(int button) { return up; }
-        public static bool GetMouseButton(int button) { return pressed; }
 
         // Stand-in only: the host moves the mouse and presses or releases its button.
         public static void SetMouse(Vector3 position, bool buttonPressed)
