@@ -28,7 +28,7 @@ public class DialougeSystem : MonoBehaviour {
         public string[] dialouges;
 
         [HideInInspector]
-        public Transform oldLoc;
+        public Vector3 oldLoc;
     }
     [Tooltip("Need DoTween")]
     public person person1;
@@ -70,9 +70,8 @@ public class DialougeSystem : MonoBehaviour {
 
         person1Turn = true;
         person2Turn = false;
-        // oldLoc stores the same Transform being moved, not a copy of its position.
-        person1.oldLoc = person1.personTransform;
-        person2.oldLoc = person2.personTransform;
+        person1.oldLoc = person1.personTransform.position;
+        person2.oldLoc = person2.personTransform.position;
 
 
         MovePersonToNewLocation(person1.personTransform, person1.newLocationOfPerson);
@@ -110,11 +109,11 @@ public class DialougeSystem : MonoBehaviour {
         personTr.DORotate(newLoc.localEulerAngles, 2, RotateMode.Fast).SetEase(Ease.Linear);
     }
 
-    void MoveToPreviousLocation(Transform personTr, Transform oldLoc)
+    void MoveToPreviousLocation(Transform personTr, Vector3 oldLoc)
     {
         // Turns the speaker around before walking back.
         personTr.localEulerAngles += new Vector3(0, 180, 0);
-        personTr.DOMove(oldLoc.localPosition, 2).SetEase(Ease.Linear).OnComplete(() => {
+        personTr.DOMove(oldLoc, 2).SetEase(Ease.Linear).OnComplete(() => {
             DialougeEnd();
         });
        

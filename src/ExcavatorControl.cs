@@ -35,6 +35,11 @@ public class ExcavatorControl : MonoBehaviour {
         hand.GetComponent<BoxCollider>().enabled = true;
     }
 
+    void Start()
+    {
+        StartCoroutine(EnableCollider());
+    }
+
     private void FixedUpdate()
     {
         // Axes are cast to int, so only full deflection (±1) moves a joint; partial input

@@ -77,6 +77,7 @@ public class MissionAI : MonoBehaviour {
     }
     public void CarControls(bool status) {
         isCarControlActive = status;
+        GameManager.instance.btnSetting.SetActive(status);
     }
     public void Percentage(bool status)
     {

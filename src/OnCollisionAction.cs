@@ -11,9 +11,8 @@ public class OnCollisionAction : MonoBehaviour {
     public string[] otherTags;
     public UnityEvent On_Collision, On_Collision_Stay, On_Collision_Exit;
     /// <summary>
-    /// With useTag, onceEnter gates the enter, stay and exit branches, so only the first of them to
-    /// match ever fires. Untagged enter and exit fire once each, and untagged stay fires every
-    /// physics step.
+    /// Enter and exit fire once each, and stay fires every physics step; with useTag, only for the
+    /// listed tags.
     /// </summary>
     bool onceEnter = true;
     bool onceExit = true;
@@ -48,9 +47,8 @@ public class OnCollisionAction : MonoBehaviour {
         {
             foreach (string st in otherTags)
             {
-                if (other.gameObject.CompareTag(st) && onceEnter)
+                if (other.gameObject.CompareTag(st))
                 {
-                    onceEnter = false;
                     On_Collision_Stay.Invoke();
                     break;
                 }
@@ -67,9 +65,9 @@ public class OnCollisionAction : MonoBehaviour {
         {
             foreach (string st in otherTags)
             {
-                if (other.gameObject.CompareTag(st) && onceEnter)
+                if (other.gameObject.CompareTag(st) && onceExit)
                 {
-                    onceEnter = false;
+                    onceExit = false;
                     On_Collision_Exit.Invoke();
                     break;
                 }

@@ -24,8 +24,6 @@ public class PaintingBrush : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
         childr = transform.GetChild( 0 );
         originalPos = transform.position;
         camTrackPad.SetActive( false );
-        // This call raises the count to 1 before anything is painted.
-        FillBar();
     }
 
     void ChangeMaterial ( Transform t ) {

@@ -119,15 +119,15 @@ public class ConstructionTests : SceneTest
         for (int i = 0; i < 100; i++)
             Box("Tile" + i, new Vector3(i < 3 ? 0 : 5, 0, 2 + i), 1, "Floor", brush.parentObject).AddComponent<MeshRenderer>();
         Play(0.03f);
-        Assert.Equal(("2.0%", true), (brush.workPercentValue.text, brush.pointerHand.activeSelf));
+        Assert.Equal(("1.0%", true), (brush.workPercentValue.text, brush.pointerHand.activeSelf));
         Host.Run(1.1f);
-        Assert.Equal(("4.0%", false), (brush.workPercentValue.text, brush.pointerHand.activeSelf));
+        Assert.Equal(("3.0%", false), (brush.workPercentValue.text, brush.pointerHand.activeSelf));
         Assert.Equal(new Color(0.7686f, 0.6078f, 0.4705f, 1), brush.parentObject.GetChild(0).GetComponent<MeshRenderer>().material.color);
-        Assert.Equal(0.04f, brush.workPercentFillImg.fillAmount, 3);
+        Assert.Equal(0.03f, brush.workPercentFillImg.fillAmount, 3);
         Assert.False(gm.pnLevelComplete.activeSelf);
         brush.transform.position = new Vector3(5, 0, 0);
         Host.Run(2.5f);
-        Assert.True(gm.pnLevelComplete.activeSelf);
+        Assert.Equal((true, "100.0%"), (gm.pnLevelComplete.activeSelf, brush.workPercentValue.text));
         Assert.All(Enumerable.Range(0, 100), i => Assert.Equal("Untagged", brush.parentObject.GetChild(i).tag));
         brush.OnPointerUp(new PointerEventData());
         Host.Run(1.1f);

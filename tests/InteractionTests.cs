@@ -102,7 +102,7 @@ public class InteractionTests : SceneTest
         var cont = Make("Continue");
         Text box1 = Add<Text>("Text1", Make("Box1", null, false).transform), box2 = Add<Text>("Text2", Make("Box2", null, false).transform);
         Transform p1 = Make("P1").transform, mark1 = Make("Mark1").transform, p2 = Make("P2").transform, mark2 = Make("Mark2").transform;
-        mark1.position = new Vector3(3, 0, 0);
+        (p1.position, mark1.position) = (new Vector3(-2, 0, 0), new Vector3(3, 0, 0));
         mark1.localEulerAngles = new Vector3(0, 90, 0);
         System.Action<MonoBehaviour> continueLine;
         if (in3D)
@@ -135,6 +135,7 @@ public class InteractionTests : SceneTest
         Host.Run(in3D ? 0.1f : 2.1f);
         Assert.True(dialogue == null);
         Assert.Equal(in3D, Briefing == "Talked");
+        if (!in3D) Assert.Equal(new Vector3(-2, 0, 0), p1.position);
     }
 
     [Fact]
@@ -211,9 +212,10 @@ public class InteractionTests : SceneTest
     }
 
     [Theory]
-    [InlineData(true, "Player", 1, 0, 0)]
+    [InlineData(true, "Player", 1, 2, 1)]
+    [InlineData(true, "Rock", 0, 0, 0)]
     [InlineData(false, "Rock", 1, 2, 1)]
-    public void CollisionActionsFireOnceExceptUntaggedStay(bool useTag, string tag, int enters, int stays, int exits)
+    public void CollisionActionsFireOnceExceptStay(bool useTag, string tag, int enters, int stays, int exits)
     {
         var wall = Add<OnCollisionAction>("Wall");
         (wall.useTag, wall.otherTags) = (useTag, new[] { "Player" });

@@ -124,7 +124,8 @@ public class MachineTests : SceneTest
         control.body = Make("Body").transform;
         control.lBow = Make("Boom").transform;
         control.arm = Make("Arm").transform;
-        control.hand = Make("Hand").transform;
+        control.hand = Box("Hand", new Vector3(0, -50, 0)).transform;
+        control.hand.GetComponent<BoxCollider>().enabled = false;
         (control.maxBody, control.maxLBow, control.maxArm, control.maxHand) = (1.5f, 1.5f, 1.5f, 3);
         Axes(1, "ExcvatorBody", "ExcvatorArm", "ExcvatorForeArm", "ExcvatorHand");
 
@@ -150,6 +151,8 @@ public class MachineTests : SceneTest
         Assert.False(digger.sandInTroley[1].activeSelf);
         Assert.Equal("Trolley full", Briefing);
         Assert.True(digger.sandParticle.isPlaying);
+        Host.Run(3.5f);
+        Assert.True(control.hand.GetComponent<BoxCollider>().enabled);
     }
 
     [Fact]
@@ -206,7 +209,7 @@ public class MachineTests : SceneTest
         Assert.Equal((false, true, true), (m10.animations.activeSelf, m10.thirdPerson.activeSelf, m10.humanControls.activeSelf));
         m10.Done2();
         Assert.Equal((false, false), (m10.thirdPerson.activeSelf, m10.humanControls.activeSelf));
-        Assert.True(m10.carCamera.activeSelf && m10.carControls.activeSelf && m10.arrowForCar.activeSelf && car.canControl && mission.isCarControlActive);
+        Assert.True(m10.carCamera.activeSelf && m10.carControls.activeSelf && m10.arrowForCar.activeSelf && car.canControl && mission.isCarControlActive && gm.btnSetting.activeSelf);
     }
 
     [Fact]
