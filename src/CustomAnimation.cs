@@ -2,7 +2,8 @@ using UnityEngine;
 using DG.Tweening;
 
 /// <summary>
-/// Tweens this object from the local pose it starts with to the end pose set here.
+/// Tweens this object by the end position and rotation set here, as offsets from the local pose it
+/// starts with, and to the end scale set here.
 /// </summary>
 public class CustomAnimation : MonoBehaviour {
 
@@ -21,7 +22,7 @@ public class CustomAnimation : MonoBehaviour {
 
     public void Play()
     {
-        TweenTo(endPosition, endRotation, endScale);
+        TweenTo(startPosition + endPosition, startRotation + endRotation, endScale);
     }
 
     protected void TweenTo(Vector3 position, Vector3 rotation, Vector3 scale)

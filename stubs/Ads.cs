@@ -84,12 +84,11 @@ namespace UnityEngine.Advertisements
 namespace UnityEngine.Analytics
 {
     public enum Gender { Male, Female, Unknown }
-    public enum AnalyticsResult { Ok }
 
     public static class Analytics
     {
-        public static AnalyticsResult CustomEvent(string customEventName) { Debug.Log("Analytics event " + customEventName); return AnalyticsResult.Ok; }
-        public static AnalyticsResult SetUserGender(Gender gender) { Debug.Log("Analytics gender " + gender); return AnalyticsResult.Ok; }
-        public static AnalyticsResult SetUserBirthYear(int birthYear) { Debug.Log("Analytics birth year " + birthYear); return AnalyticsResult.Ok; }
+        public static void CustomEvent(string customEventName) { Debug.Log("Analytics event " + customEventName); }
+        public static void SetUserGender(Gender gender) { Debug.Log("Analytics gender " + gender); }
+        public static void SetUserBirthYear(int birthYear) { Debug.Log("Analytics birth year " + birthYear); }
     }
 }

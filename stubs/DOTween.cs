@@ -145,11 +145,11 @@ namespace DG.Tweening
                 return k => t.position = k == 1 ? a : a + new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), 0) * strength * (fadeOut ? 1 - k : 1);
             });
         }
-        public static Tween DOAnchorPos(this RectTransform t, Vector2 end, float d, bool snapping = false)
+        public static Tween DOAnchorPos(this RectTransform t, Vector2 end, float d)
         {
             return DOTweenRunner.Add(t, d, () => { Vector3 a = t.anchoredPosition; return k => t.anchoredPosition = Lerp(a, end, k); });
         }
-        public static Tween DOAnchorPosY(this RectTransform t, float end, float d, bool snapping = false)
+        public static Tween DOAnchorPosY(this RectTransform t, float end, float d)
         {
             return DOTweenRunner.Add(t, d, () => { var a = t.anchoredPosition.y; return k => t.anchoredPosition = new Vector2(t.anchoredPosition.x, Lerp(a, end, k)); });
         }

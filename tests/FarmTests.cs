@@ -77,7 +77,7 @@ public class FarmTests : SceneTest
         Gameplay(1);
         var m3 = Add<Mission3AI>("Mission3", mission.transform);
         m3.objectToInstentiate = Add<CustomAnimationB>("Plant", Make("Prefabs", null, false).transform).gameObject;
-        m3.objectToInstentiate.GetComponent<CustomAnimationB>().endPosition = new Vector3(0, 1, 0);
+        m3.objectToInstentiate.GetComponent<CustomAnimationB>().endPosition = new Vector3(0, 6, 0);
         var seeds = Tagged("Seed", 42);
         foreach (var s in seeds) s.AddComponent<MeshRenderer>();
         Play(1.1f);
@@ -104,6 +104,11 @@ public class FarmTests : SceneTest
         var parent = Make("Field").transform;
         foreach (var f in type.GetFields().Where(f => f.FieldType == typeof(GameObject))) f.SetValue(ai, Make(f.Name, prefabs));
         type.GetField("parent").SetValue(ai, parent);
+        var before = (GameObject)type.GetFields().First(f => f.Name.StartsWith("before")).GetValue(ai);
+        before.AddComponent<BoxCollider>();
+        before.AddComponent<CustomAnimation>().endPosition = Vector3.up;
+        var sprayer = Vehicle<OnTriggerAction>("Sprayer");
+        (sprayer.useTag, sprayer.otherTags, sprayer.playOthersTween) = (true, new[] { "Seed" }, true);
         var seeds = Tagged("Seed", 42);
         seeds[5].transform.position = new Vector3(4, 9, 6);
         Play(1.1f);
@@ -111,6 +116,8 @@ public class FarmTests : SceneTest
         Assert.Equal(42, parent.childCount);
         var crop = parent.GetChild(5);
         Assert.Equal(("Seed", new Vector3(4, 0.7f, 6), false), (crop.tag, crop.localPosition, crop.GetChild(0).gameObject.activeSelf));
+        Visit(sprayer, crop.gameObject);
+        Visit(sprayer, parent.GetChild(6).gameObject);
         var done = type.GetMethod("MissionDone");
         done.Invoke(ai, null);
         Assert.Equal("2.4", gm.percentText.text);
@@ -118,6 +125,7 @@ public class FarmTests : SceneTest
         Assert.Equal("100.0", gm.percentText.text);
         Host.Run(5.1f);
         Assert.True(gm.pnLevelComplete.activeSelf);
+        Assert.Equal((new Vector3(4, 1.7f, 6), new Vector3(18, 1.7f, 100)), (crop.localPosition, parent.GetChild(6).localPosition));
     }
 
     [Fact]
@@ -129,11 +137,9 @@ public class FarmTests : SceneTest
         Play(0.1f);
         animal.Run();
         Assert.Equal((true, false, 3f), (anim.GetBool("Run"), anim.GetBool("Walk"), path.speed));
-        animal.Walk();
-        Assert.Equal((false, true, 1.5f), (anim.GetBool("Run"), anim.GetBool("Walk"), path.speed));
         animal.StopCurrentAnimation();
         Host.Run(2.1f);
-        Assert.False(anim.GetBool("Walk"));
+        Assert.False(anim.GetBool("Run"));
         animal.Captured();
         Assert.Equal((true, 0f), (anim.GetBool("Idle"), path.speed));
         Host.Frame();

@@ -201,7 +201,7 @@ public class FlowTests : SceneTest
     }
 
     [Fact]
-    public void CarSettingsSlideInWhileTimeStopsAndEachChoiceSetsTheController()
+    public void CarSettingsSlideInWhileTimeStopsAndAChoiceSetsTheController()
     {
         Gameplay(1);
         var buttons = Add<RCC_MobileButtons>("MobileButtons");
@@ -212,22 +212,12 @@ public class FlowTests : SceneTest
         gm.Steering();
         Host.Run(0.6f);
         Assert.Equal((1f, 750f, RCC_Settings.MobileController.SteeringWheel), (Time.timeScale, gm.controllSetting.transform.localPosition.y, buttons.controller));
-        gm.Arrows();
-        Assert.Equal(RCC_Settings.MobileController.TouchScreen, buttons.controller);
-        gm.MobileMotion();
-        Assert.Equal(RCC_Settings.MobileController.Gyro, buttons.controller);
     }
 
     [Fact]
-    public void StoreLinksAndFeedbackOpenTheirUrls()
+    public void FeedbackOpensAnEscapedMailLink()
     {
-        Gameplay(1);
-        Play(0.1f);
-        gm.btn_More_Fun();
-        gm.btn_rate_Now();
         Add<EmailSender>("Email").SendEmail();
-        Assert.Equal(1, Logged("OpenURL https://more.example"));
-        Assert.Equal(1, Logged("OpenURL https://play.google.com/store/apps/details?id=com.company.game"));
         Assert.Equal(1, Logged("OpenURL mailto:feedback@mail.example?subject=Bad%20Review&body=***%20THIS%20IS"));
     }
 

@@ -192,7 +192,7 @@ public class InteractionTests : SceneTest
         Assert.Equal(("Untagged", false), (a.tag, a.transform.GetChild(0).gameObject.activeSelf));
         Assert.True(c == null);
         Host.Run(3);
-        Assert.Equal((new Vector3(0, 9, 0), new Vector3(0, -9, 0)), (a.transform.position, b.transform.position));
+        Assert.Equal((new Vector3(10, 9, 0), new Vector3(0, -9, 0)), (a.transform.position, b.transform.position));
     }
 
     [Fact]

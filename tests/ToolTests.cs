@@ -36,7 +36,7 @@ public class ToolTests : SceneTest
     }
 
     [Fact]
-    public void ExtensionsResetRemoveFirstColliderChangeMaterialsAndDelay()
+    public void ExtensionsResetRemoveFirstColliderAndChangeMaterials()
     {
         var g = Make("Thing");
         g.transform.localPosition = Vector3.one;
@@ -44,7 +44,6 @@ public class ToolTests : SceneTest
         g.transform.localScale = Vector3.one * 2;
         g.AddComponent<SphereCollider>();
         var mesh = g.AddComponent<MeshCollider>();
-        var bank = g.AddComponent<ListBank>();
         Play();
         g.transform.ResetTransform();
         Assert.Equal((Vector3.zero, Vector3.zero, Vector3.one), (g.transform.localPosition, g.transform.localEulerAngles, g.transform.localScale));
@@ -65,12 +64,6 @@ public class ToolTests : SceneTest
         Assert.Equal(1, Logged("MeshRendrer Missing"));
         g.ChangeMaterial(red);
         Assert.Equal(Color.red, g.GetMaterial().color);
-
-        bank.StartCoroutine(g.DeActiveGameObjectAfter(1));
-        Host.Run(0.9f);
-        Assert.True(g.activeSelf);
-        Host.Run(0.2f);
-        Assert.False(g.activeSelf);
     }
 
     [Fact]

@@ -58,7 +58,6 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -224,7 +223,6 @@ namespace UnityEngine
         public RequireComponent(Type type) { m_Type0 = type; }
         public RequireComponent(Type type, Type type2) { m_Type0 = type; m_Type1 = type2; }
     }
-    public class SerializeField : Attribute { }
     public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }

@@ -37,7 +37,7 @@ namespace UnityEngine
     }
 
     public enum RuntimePlatform { WindowsPlayer, Android, IPhonePlayer }
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Log, Exception }
 
     public static class Application
     {
@@ -115,7 +115,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        [SerializeField] Material sharedMaterial;
+        public Material sharedMaterial;
         bool instanced;
         // Reading material gives this renderer its own copy, as Unity does.
         public Material material
