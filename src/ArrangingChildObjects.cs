@@ -47,9 +47,9 @@ public class ArrangingChildObjects : MonoBehaviour
     {
         Initialize_Start();
 
-        // There are exactly two passes of columns children each, reading index 2 * columns. So
-        // this needs more than 2 * columns children, or the indexing goes past the end of the
-        // array.
+        // There are exactly two passes of columns children each, the second after the shifted head
+        // of its column, reading index 2 * columns + 1. So this needs more than 2 * columns + 1
+        // children, or the indexing goes past the end of the array.
         for (int i = 1; i < 3; i++)
         {
             for (int j = 1; j <= columns; j++)
@@ -63,7 +63,7 @@ public class ArrangingChildObjects : MonoBehaviour
             //after each complete down arrangement ---> shift all to next x
 
 
-            ShiftAllToNextX(currentChild);
+            ShiftAllToNextX(currentChild++);
 
         }
     }

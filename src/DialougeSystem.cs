@@ -103,10 +103,8 @@ public class DialougeSystem : MonoBehaviour {
 
     void MovePersonToNewLocation(Transform personTr, Transform newLoc)
     {
-        // Uses the target's local position as a world position, which only agrees when the target
-        // has no parent offset.
-        personTr.DOMove(newLoc.localPosition, 2).SetEase(Ease.Linear);
-        personTr.DORotate(newLoc.localEulerAngles, 2, RotateMode.Fast).SetEase(Ease.Linear);
+        personTr.DOMove(newLoc.position, 2).SetEase(Ease.Linear);
+        personTr.DORotate(newLoc.eulerAngles, 2, RotateMode.Fast).SetEase(Ease.Linear);
     }
 
     void MoveToPreviousLocation(Transform personTr, Vector3 oldLoc)
@@ -121,9 +119,8 @@ public class DialougeSystem : MonoBehaviour {
 
     void TypeName()
     {
-        // A speaker who runs out of lines does not hand the turn over, so further Continue calls
-        // do nothing until the exit condition holds.
-        if(person1Turn && currentDialouge1 < totalDialouges1)
+        // A speaker who runs out of lines leaves the rest of the turns to the other.
+        if((person1Turn || currentDialouge2 >= totalDialouges2) && currentDialouge1 < totalDialouges1)
         {
             person1.dialougeBoxBG.gameObject.SetActive(true);
 
@@ -134,7 +131,7 @@ public class DialougeSystem : MonoBehaviour {
 
 
         }
-        else if (person2Turn && currentDialouge2 < totalDialouges2)
+        else if ((person2Turn || currentDialouge1 >= totalDialouges1) && currentDialouge2 < totalDialouges2)
         {
             print("start print");
 
@@ -179,9 +176,10 @@ public class DialougeSystem : MonoBehaviour {
     {
         textBox.text = string.Empty;
         int i = 0;
-        // The continue button stays hidden until the last character is typed; an empty message
-        // never shows it.
+        // The continue button stays hidden until the last character is typed, or shows at once for
+        // an empty message.
         int j = message.Length;
+        if (j == 0) ActiveContBtn();
         foreach (char letter in message.ToCharArray())
         {
             i++;

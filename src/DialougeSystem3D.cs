@@ -102,14 +102,15 @@ public class DialougeSystem3D : MonoBehaviour
 
     void MovePersonToNewLocation(Transform personTr, Transform newLoc)
     {
-        personTr.DOMove(newLoc.localPosition, 2).SetEase(Ease.Linear);
-        personTr.DORotate(newLoc.localEulerAngles, 2).SetEase(Ease.Linear);
+        personTr.DOMove(newLoc.position, 2).SetEase(Ease.Linear);
+        personTr.DORotate(newLoc.eulerAngles, 2).SetEase(Ease.Linear);
     }
 
     private void TypeName()
     {
-        // Each call shows one line and hands the turn to the other person, starting with person1.
-        if (person1Turn && currentDialouge1 < totalDialouges1)
+        // Each call shows one line and hands the turn to the other person, starting with person1;
+        // once one runs out of lines, the other says the rest.
+        if ((person1Turn || currentDialouge2 >= totalDialouges2) && currentDialouge1 < totalDialouges1)
         {
             person1.dialougeBoxBG.gameObject.SetActive(true);
             StartCoroutine(TypeText(person1.dialouges[currentDialouge1], person1.dialougeBox));
@@ -119,7 +120,7 @@ public class DialougeSystem3D : MonoBehaviour
             person1Turn = false;
             person2Turn = true;
         }
-        else if (person2Turn && currentDialouge2 < totalDialouges2)
+        else if ((person2Turn || currentDialouge1 >= totalDialouges1) && currentDialouge2 < totalDialouges2)
         {
             person2.dialougeBoxBG.gameObject.SetActive(true);
             StartCoroutine(TypeText(person2.dialouges[currentDialouge2], person2.dialougeBox));
@@ -163,6 +164,7 @@ public class DialougeSystem3D : MonoBehaviour
         textBox.text = string.Empty;
         int index = 0;
         int length = message.Length;
+        if (length == 0) ActiveContBtn();
 
         foreach (char letter in message.ToCharArray())
         {

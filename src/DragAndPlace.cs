@@ -66,16 +66,16 @@ public class DragAndPlace : MonoBehaviour {
 
 
         if (Input.GetMouseButtonDown(0)) {
-            // Runs the placement cast on every press, before the highlight cast below.
-            FixedUpdateee();
 
 
             RaycastHit hit;
             Ray ray = camera.ScreenPointToRay(Input.mousePosition);
 
-            // The click cast reaches 100 units; the hit object's name picks which highlight child
-            // to show.
+            // The click cast reaches 100 units; the pressed object runs its placement cast, then
+            // the hit object's name picks which highlight child to show.
             if (Physics.Raycast(ray, out hit, 100.0f)) {
+                if (hit.transform == transform)
+                    FixedUpdateee();
 
                 switch (hit.transform.gameObject.name) {
                     case "Bat":

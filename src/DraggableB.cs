@@ -119,7 +119,7 @@ public class DraggableB : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
 
     void FindObjs()
     {
-        for (int i = 0; i < draggableSprite.Length; i++)
+        for (int i = 0; i < totalParts; i++)
         {
             spritePos[i] = draggableSprite[i].GetComponent<RectTransform>().localPosition;
             scaleOfModels[i] = fbx_3DModel[i].transform.localScale;
@@ -170,10 +170,10 @@ public class DraggableB : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
             {
 
                 // The selected object's tag, matched against "S1", "S2", …, identifies which
-                // sprite is being dragged.
+                // sprite is being dragged; a placed sprite, hidden but still selected, is not.
                 tagToBeFind = "S" + (i + 1).ToString();
 
-                if (eventData.selectedObject.tag == tagToBeFind)
+                if (eventData.selectedObject.tag == tagToBeFind && eventData.selectedObject.activeInHierarchy)
                 {
 
                     spriteNum = i;
@@ -185,7 +185,8 @@ public class DraggableB : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
                 }
 
             }
-            HighlightTheDesiredObject(spriteNum);
+            if (spriteNum < totalParts)
+                HighlightTheDesiredObject(spriteNum);
 
         }
         catch (NullReferenceException)

@@ -6,6 +6,7 @@ public class ExcavatorBeltMoving : MonoBehaviour
     public Rigidbody rccRB;
     public Renderer rend;
     public float scrollSpeed = 0.5f;
+    float offset;
     void Start()
     {
         rend = GetComponent<Renderer>();
@@ -13,8 +14,8 @@ public class ExcavatorBeltMoving : MonoBehaviour
 
     void Update()
     {
-        // Scrolls the track texture with time scaled by the body's world-space z velocity.
-        float offset = Time.time * rccRB.velocity.z;
+        // Scrolls the track texture by the body's forward speed.
+        offset += Time.deltaTime * rccRB.transform.InverseTransformDirection(rccRB.velocity).z;
         rend.material.SetTextureOffset("_MainTex", new Vector2(offset, 0));
     }
 }

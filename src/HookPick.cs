@@ -70,6 +70,7 @@ public class HookPick : MonoBehaviour {
     /// </summary>
     void Pick()
     {
+        if (picked) return;
         once = false;
         picked = true;
         orgTag = temp.tag;
@@ -120,8 +121,10 @@ public class HookPick : MonoBehaviour {
         //If Level Is 5 Means Seeds are Sowing Mission Return Acore icontroll to player from Magnetic Source
         if (Preferences.Instance.Level == 5)
         {          
-            // Restores the original tag 4 s after closing, which is 2 s after Pick.
-            GameManager.instance.DelayedCall(() => { temp.tag = orgTag; }, 4);
+            // Restores the original tag 4 s after closing, which is 2 s after Pick, even if it was
+            // dropped by then.
+            Transform closedOn = temp;
+            GameManager.instance.DelayedCall(() => { closedOn.tag = orgTag; }, 4);
         }
         
     }

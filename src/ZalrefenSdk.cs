@@ -176,6 +176,7 @@ public class ZalrefenSdk : MonoBehaviour
         // Runs once. Later calls from Awake or Instance return straight away.
         if (!initialized)
         {
+            bundleIdentifier = Application.identifier;
             if (androidStore == AndroidStore.Amazon)
             {
                 store = "amazon";

@@ -99,6 +99,7 @@ public class ZalrefenServerAds : MonoBehaviour
         {
             Debug.Log("Zalrefen icon ERROR: " + www.error);
         }
+        www.Dispose();
     }
 
     // read the ads count from the count nodes

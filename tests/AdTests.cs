@@ -36,6 +36,17 @@ public class AdTests : SceneTest
         Assert.Same(sdk, ZalrefenSdk.Instance);
     }
 
+    [Fact]
+    public void AnSdkReadBeforeItsAwakeStillLinksToThisGame()
+    {
+        var gm = Add<GameManager>("GameManager");
+        gm.pnPleaseWait = Make("PleaseWait");
+        gm.pnPleaseWait.AddComponent<UnityEngine.UI.Image>();
+        var sdk = Sdk(s => s.transform.SetParent(root.transform));
+        Play();
+        Assert.Equal("https://play.google.com/store/apps/details?id=com.company.game", sdk.RateUsURL());
+    }
+
     [Theory]
     [InlineData(false, new[] { 0, 1, 1 })]
     [InlineData(true, new[] { 0, 0, 1 })]

@@ -18,7 +18,7 @@ public class InteractionTests : SceneTest
         var drag = Add<DraggableB>("Sprites");
         (drag.yellowMaterial, drag.dimMaterial) = (new Material { color = Yellow }, new Material { color = Dim });
         drag.cameraAnimator = Add<Animator>("Camera");
-        drag.draggableSprite = new[] { Make("Sprite0"), Make("Sprite1") };
+        drag.draggableSprite = new[] { Make("Sprite0"), Make("Sprite1"), Make("Sprite2") };
         foreach (var s in drag.draggableSprite) s.AddComponent<Button>();
         drag.dropSprite = new[] { Add<DropZoneB>("Zone0").gameObject, Add<DropZoneB>("Zone1").gameObject };
         foreach (var z in drag.dropSprite) z.AddComponent<Image>();
@@ -41,6 +41,10 @@ public class InteractionTests : SceneTest
         Host.Run(0.6f);
         Assert.Equal((false, false, Color.white, Yellow), (drag.draggableSprite[0].activeSelf, finger.activeSelf, PartColor(drag, 0), PartColor(drag, 1)));
         Assert.Equal((0, 200f), (drag.cameraAnimator.GetInteger("CamState"), drag.draggableSprite[1].transform.localPosition.y));
+        drag.OnBeginDrag(data);
+        drag.OnEndDrag(data);
+        Host.Run(0.6f);
+        Assert.Equal((Color.white, false), (PartColor(drag, 0), drag.dropSprite[0].activeSelf));
         Object.FindObjectOfType<AnimationStateController>().EnableDrags();
         Assert.True(drag.draggableSprite[1].GetComponent<Button>().interactable);
 
@@ -75,15 +79,19 @@ public class InteractionTests : SceneTest
             foreach (var n in new[] { "_Object1", "_Object3" }) Make(n, item.parentObj, false);
             return item;
         }).ToArray();
-        var slot = Box("Slot", new Vector3(0, 0, 5), 3, "Floor");
+        var slot = Box("Slot", new Vector3(0, 0, 5), 1, "Floor");
         slot.AddComponent<MeshRenderer>();
         Play(0.1f);
         Input.SetMouse(new Vector3(0.8f, 0, 0), true);
         Host.Frame();
         Assert.True(items[1].parentObj.Find("_Object3").gameObject.activeSelf);
         Input.SetMouse(new Vector3(0.8f, 0, 0), false);
+        Host.Frame();
+        Assert.Equal((false, "Floor"), (items[1].parentObj.Find("_Object3").gameObject.activeSelf, slot.tag));
+        Input.SetMouse(Vector3.zero, true);
+        Host.Frame();
+        Input.SetMouse(Vector3.zero, false);
         Host.Run(1.1f);
-        Assert.False(items[1].parentObj.Find("_Object3").gameObject.activeSelf);
         Assert.Equal((new Vector3(0, 0, 5), new Vector3(0.8f, 0, 1)), (items[0].transform.position, items[1].transform.position));
         Assert.Equal(("Untagged", false, false), (slot.tag, slot.GetComponent<MeshRenderer>().enabled, items[0].GetComponent<BoxCollider>().enabled));
         Host.Run(1.8f);
@@ -101,23 +109,24 @@ public class InteractionTests : SceneTest
         var dialogue = Make("Dialogue");
         var cont = Make("Continue");
         Text box1 = Add<Text>("Text1", Make("Box1", null, false).transform), box2 = Add<Text>("Text2", Make("Box2", null, false).transform);
-        Transform p1 = Make("P1").transform, mark1 = Make("Mark1").transform, p2 = Make("P2").transform, mark2 = Make("Mark2").transform;
+        Transform p1 = Make("P1").transform, marks = Make("Marks").transform, mark1 = Make("Mark1", marks).transform, p2 = Make("P2").transform, mark2 = Make("Mark2").transform;
+        (marks.position, marks.localEulerAngles) = (new Vector3(1, 0, 0), new Vector3(0, 30, 0));
         (p1.position, mark1.position) = (new Vector3(-2, 0, 0), new Vector3(3, 0, 0));
-        mark1.localEulerAngles = new Vector3(0, 90, 0);
+        mark1.localEulerAngles = new Vector3(0, 60, 0);
         System.Action<MonoBehaviour> continueLine;
         if (in3D)
         {
             var d = dialogue.AddComponent<DialougeSystem3D>();
             (d.contBtn, continueLine) = (cont, b => ((DialougeSystem3D)b).Continue());
             d.person1 = new DialougeSystem3D.person { personTransform = p1, newLocationOfPerson = mark1, dialougeBoxBG = box1.transform.parent.gameObject.AddComponent<Image>(), dialougeBox = box1, dialouges = new[] { "Hi", "Bye" } };
-            d.person2 = new DialougeSystem3D.person { personTransform = p2, newLocationOfPerson = mark2, dialougeBoxBG = box2.transform.parent.gameObject.AddComponent<Image>(), dialougeBox = box2, dialouges = new[] { "Yo!" } };
+            d.person2 = new DialougeSystem3D.person { personTransform = p2, newLocationOfPerson = mark2, dialougeBoxBG = box2.transform.parent.gameObject.AddComponent<Image>(), dialougeBox = box2, dialouges = new[] { "Yo!", "Ok", "So" } };
         }
         else
         {
             var d = dialogue.AddComponent<DialougeSystem>();
             (d.contBtn, continueLine) = (cont, b => ((DialougeSystem)b).Continue());
             d.person1 = new DialougeSystem.person { personTransform = p1, newLocationOfPerson = mark1, dialougeBoxBG = box1.transform.parent.gameObject.AddComponent<Image>(), dialougeBox = box1, dialouges = new[] { "Hi", "Bye" } };
-            d.person2 = new DialougeSystem.person { personTransform = p2, newLocationOfPerson = mark2, dialougeBoxBG = box2.transform.parent.gameObject.AddComponent<Image>(), dialougeBox = box2, dialouges = new[] { "Yo!" } };
+            d.person2 = new DialougeSystem.person { personTransform = p2, newLocationOfPerson = mark2, dialougeBoxBG = box2.transform.parent.gameObject.AddComponent<Image>(), dialougeBox = box2, dialouges = new[] { "Yo!", "Ok", "So" } };
         }
         var script = dialogue.GetComponent<MonoBehaviour>();
         Play(2.05f);
@@ -131,6 +140,11 @@ public class InteractionTests : SceneTest
         continueLine(script);
         Host.Run(0.3f);
         Assert.Equal("Bye", box1.text);
+        continueLine(script);
+        Host.Run(0.3f);
+        continueLine(script);
+        Host.Run(0.3f);
+        Assert.Equal("So", box2.text);
         continueLine(script);
         Host.Run(in3D ? 0.1f : 2.1f);
         Assert.True(dialogue == null);

@@ -69,12 +69,12 @@ public class MachineTests : SceneTest
         Assert.True(hook.pickAbles[1].GetComponent<BoxCollider>().enabled);
         Assert.True(hook.pickAbles[1].transform.GetChild(0).gameObject.activeSelf);
         hook.transform.position = new Vector3(10, 0, 10);
-        Host.Run(4.1f);
+        Host.Run(2.1f);
         hook.OpenHands();
         Host.Run(1.9f);
         Assert.NotEqual("Carried", Briefing);
         Host.Run(0.2f);
-        Assert.Equal("Carried", Briefing);
+        Assert.Equal(("Carried", tagLater), (Briefing, hook.pickAbles[1].tag));
 
         var m1 = Add<Mission1AI>("Mission1");
         m1.HP = hook;
@@ -172,7 +172,11 @@ public class MachineTests : SceneTest
         hand.transform.position = Vector3.zero;
         Host.Run(0.5f);
         Assert.True(load.activeSelf);
-        Assert.Equal(2, belt.rend.material.GetTextureOffset("_MainTex").x, 2);
+        float offset = belt.rend.material.GetTextureOffset("_MainTex").x;
+        Assert.Equal(2, offset, 1);
+        (belt.rccRB.transform.localEulerAngles, belt.rccRB.velocity) = (new Vector3(0, 90, 0), new Vector3(4, 0, 0));
+        Host.Run(0.5f);
+        Assert.Equal(offset + 2, belt.rend.material.GetTextureOffset("_MainTex").x, 2);
     }
 
     [Fact]

@@ -15,8 +15,8 @@ public class ToolTests : SceneTest
         tools.RenameTheChilds();
         Assert.Equal("Tile5", children[5].name);
         tools.ArrangeAll();
-        Assert.Equal(new[] { 0f, 1, 2, 3, 4, 0 }, children.Select(c => c.localPosition.z));
-        Assert.Equal(new[] { 0f, 0, 0, 0, 0, 2 }, children.Select(c => c.localPosition.x));
+        Assert.Equal(new[] { 0f, 1, 2, 0, 1, 2 }, children.Select(c => c.localPosition.z));
+        Assert.Equal(new[] { 0f, 0, 0, 1, 1, 1 }, children.Select(c => c.localPosition.x));
         children[1].localScale = new Vector3(3, 4, 5);
         children[2].localEulerAngles = new Vector3(0, 30, 0);
         tools.Normalize_Y_Scale();

@@ -193,6 +193,7 @@ namespace UnityEngine
         public Quaternion localRotation { get { return Quaternion.Euler(euler); } set { localEulerAngles = value.eulerAngles; } }
         public Quaternion rotation { get { return Quaternion.Euler(eulerAngles); } set { eulerAngles = value.eulerAngles; } }
 
+        public Vector3 InverseTransformDirection(Vector3 direction) { var r = rotation; return new Quaternion(-r.x, -r.y, -r.z, r.w) * direction; }
         public void Translate(Vector3 translation) { position += rotation * translation; }
         public void Rotate(float x, float y, float z) { localEulerAngles += new Vector3(x, y, z); }
         public void LookAt(Transform target)

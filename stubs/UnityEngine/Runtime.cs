@@ -86,10 +86,10 @@ namespace UnityEngine
         public string text { get; private set; }
         public string error { get; private set; }
         public bool isDone { get; private set; }
+        readonly HttpClient client = new HttpClient();
 
         public WWW(string url)
         {
-            var client = new HttpClient();
             client.GetAsync(url).ContinueWith(t =>
             {
                 if (t.IsFaulted) error = t.Exception.GetBaseException().Message;
@@ -99,6 +99,7 @@ namespace UnityEngine
                 isDone = true;
             });
         }
+        public void Dispose() { client.Dispose(); }
         public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
     }
 
