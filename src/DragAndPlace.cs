@@ -26,7 +26,7 @@ public class DragAndPlace : MonoBehaviour {
     /// Casts from this object straight along world forward; a hit tagged "Floor" becomes this
     /// object's slot: it tweens onto the slot's position, scale and rotation over one second.
     /// </summary>
-    private void FixedUpdateee() {
+    private void PlaceOnFloor() {
 
         Debug.DrawRay(transform.position, Vector3.forward * 100, Color.red);
 
@@ -75,7 +75,7 @@ public class DragAndPlace : MonoBehaviour {
             // the hit object's name picks which highlight child to show.
             if (Physics.Raycast(ray, out hit, 100.0f)) {
                 if (hit.transform == transform)
-                    FixedUpdateee();
+                    PlaceOnFloor();
 
                 switch (hit.transform.gameObject.name) {
                     case "Bat":

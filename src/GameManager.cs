@@ -341,13 +341,13 @@ public class GameManager : MonoBehaviour {
 
     public void Percentage(int current, int total)
     {
-        float val1 = current;
-        float val2 = total;
+        float currentValue = current;
+        float totalValue = total;
         // total must be above zero. For example, current 3 and total 4 gives "75.0" and a fill of
         // 0.75.
-        float final = (val1 / val2) * 100;
+        float final = (currentValue / totalValue) * 100;
         percentText.text = final.ToString("F1");
-        float myAmount = val1 / val2;
+        float myAmount = currentValue / totalValue;
         percentImg.DOFillAmount(myAmount, .5f).SetEase(Ease.Linear);
         // Reaching 0.99 or more counts as done, which allows for float rounding. LevelComplete
         // follows after 3 scaled seconds.

@@ -7,7 +7,7 @@ public class Mission4AI : MonoBehaviour
     public static Mission4AI instance;
     public GameObject pointingFingre;
     public GameObject[] dropZones;
-    int ccount;
+    int dropCount;
     void Awake()
     {
         instance = this;
@@ -21,8 +21,8 @@ public class Mission4AI : MonoBehaviour
     /// </summary>
     public void Mission4Done()
     {
-        ccount++;
-        if(ccount >= dropZones.Length)
+        dropCount++;
+        if(dropCount >= dropZones.Length)
         {
             MissionAI.instance.LateLevelComplete(2);
         }

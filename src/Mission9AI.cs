@@ -23,18 +23,18 @@ public class Mission9AI : MonoBehaviour
         seeds = new GameObject[ total ];
         seeds = GameObject.FindGameObjectsWithTag( "Seed" );
         for ( int i = 0; i < total; i++ ) {
-            GameObject _clone1 = Instantiate( beforeHarvesting, seeds[ i ].transform.localPosition, Quaternion.identity, parent );
-            GameObject _clone2 = Instantiate( afterHarvesting, seeds[ i ].transform.localPosition, Quaternion.identity, _clone1.transform );
-            _clone1.transform.localPosition = seeds[ i ].transform.localPosition;
+            GameObject beforeClone = Instantiate( beforeHarvesting, seeds[ i ].transform.localPosition, Quaternion.identity, parent );
+            GameObject afterClone = Instantiate( afterHarvesting, seeds[ i ].transform.localPosition, Quaternion.identity, beforeClone.transform );
+            beforeClone.transform.localPosition = seeds[ i ].transform.localPosition;
             // Keeps the seed's local x and z, but the height is always forced to 0.7.
-            _clone1.transform.localPosition = new Vector3(_clone1.transform.localPosition.x, 0.7f, _clone1.transform.localPosition.z);
-            _clone2.transform.localPosition = new Vector3(0, -0.7969973F, -0.77f);
-            _clone2.transform.localEulerAngles = new Vector3(-90, 0, 0);
-            _clone2.transform.localScale = new Vector3(1, 1, 1);
-            _clone2.SetActive( false );
+            beforeClone.transform.localPosition = new Vector3(beforeClone.transform.localPosition.x, 0.7f, beforeClone.transform.localPosition.z);
+            afterClone.transform.localPosition = new Vector3(0, -0.7969973F, -0.77f);
+            afterClone.transform.localEulerAngles = new Vector3(-90, 0, 0);
+            afterClone.transform.localScale = new Vector3(1, 1, 1);
+            afterClone.SetActive( false );
             // The clones take over the "Seed" tag, so anything that later searches for seeds finds
             // them instead of the destroyed originals.
-            _clone1.tag = "Seed";
+            beforeClone.tag = "Seed";
             Destroy( seeds[ i ] );
         }
 
