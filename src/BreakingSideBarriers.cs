@@ -32,7 +32,7 @@ public class BreakingSideBarriers : MonoBehaviour
         for (int i = (gb.Length - 1); i >= 0; i--)
         {
             Vector3 v = (other.position + new Vector3(i, 0, i));
-            GameObject g = Instantiate(gb[i], v, Quaternion.identity) as GameObject;
+            Instantiate(gb[i], v, Quaternion.identity);
         }
     }
 }

@@ -20,7 +20,7 @@ public class Mission3AI : MonoBehaviour {
 			GameObject g;
 			// The local position set below overrides this spawn point and puts the child 5 units
 			// under its seed.
-			g = Instantiate(objectToInstentiate, new Vector3(0f,-2f,0f),Quaternion.identity,seeds[i].transform) as GameObject;
+			g = Instantiate(objectToInstentiate, new Vector3(0f,-2f,0f),Quaternion.identity,seeds[i].transform);
 			g.transform.localPosition = new Vector3(0f,-5f,0f);
 		}
 		currentCount = 0;

@@ -201,7 +201,7 @@ public class ZalrefenSdk : MonoBehaviour
             }
 
             //initializing zalrefen cross promo within prefab
-            GameObject go = (GameObject)Instantiate(ZalrefenCrossPromo, Vector3.zero, Quaternion.identity);
+            GameObject go = Instantiate(ZalrefenCrossPromo, Vector3.zero, Quaternion.identity);
             go.transform.SetParent(transform);
             crossPromo = go.GetComponentInChildren<CrossPromo>();
 

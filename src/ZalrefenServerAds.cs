@@ -134,7 +134,7 @@ public class ZalrefenServerAds : MonoBehaviour
 
 
             Debug.Log("id : " + pickGame.ToString());
-            if (pickGame == (int)(System.Convert.ToInt16((node.Attributes.GetNamedItem("id").Value))))
+            if (pickGame == System.Convert.ToInt16(node.Attributes.GetNamedItem("id").Value))
             {
                 promoText = node.SelectSingleNode("bundleId").InnerText;
                 // This is a substring match, so a bundleId text that merely contains this app's
